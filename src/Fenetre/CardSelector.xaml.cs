@@ -225,7 +225,7 @@ namespace Star_Wars_Destiny.Fenetre
         private void PrepareFiltredCard()
         {
             filtredCard = DataBase.AllCard.Where(
-                x => (TypeCarte == CardSelectType.Heros && (x.Type == Card_Type.Heros || x.Type == Card_Type.Plot) ||
+                x => (TypeCarte == CardSelectType.Heros && (x.Type == Card_Type.Personnage || x.Type == Card_Type.Plot) ||
                 TypeCarte == CardSelectType.Terrain && x.Type == Card_Type.Champ_Bataille ||
                 TypeCarte == CardSelectType.Cartes && (x.Type == Card_Type.Amélioration || x.Type == Card_Type.Downgrade || x.Type == Card_Type.Evenement || x.Type == Card_Type.Soutien) ||
                 TypeCarte == CardSelectType.All)).ToList();
@@ -249,8 +249,8 @@ namespace Star_Wars_Destiny.Fenetre
             if (TypeCarte == CardSelectType.Heros || TypeCarte == CardSelectType.All)
             {
                 filtreHero = filtredCard.Where(
-                    x => ((Heros_Heros.IsChecked.Value && x.Type == Card_Type.Heros && !x.IsUnique()) ||
-                    (Heros_HerosUnique.IsChecked.Value && x.Type == Card_Type.Heros && x.IsUnique()) ||
+                    x => ((Heros_Heros.IsChecked.Value && x.Type == Card_Type.Personnage && !x.IsUnique()) ||
+                    (Heros_HerosUnique.IsChecked.Value && x.Type == Card_Type.Personnage && x.IsUnique()) ||
                     (Heros_Plot.IsChecked.Value && x.Type == Card_Type.Plot))).ToList();
             }
             if (TypeCarte == CardSelectType.Cartes || TypeCarte == CardSelectType.All)
@@ -270,7 +270,7 @@ namespace Star_Wars_Destiny.Fenetre
             // three lists is dropped here, even in All mode.
             filtredCard = filtreHero.Concat(filtreCarte.Concat(filtreTerrain)).ToList();
 
-            filtredCard = filtredCard.Where(x => ((Couleurs_Rouge.IsChecked.Value && x.Couleur == Card_Couleur.Aggression) ||
+            filtredCard = filtredCard.Where(x => ((Couleurs_Rouge.IsChecked.Value && x.Couleur == Card_Couleur.Command) ||
                 (Couleurs_Bleu.IsChecked.Value && x.Couleur == Card_Couleur.Force) ||
                 (Couleurs_Jaune.IsChecked.Value && x.Couleur == Card_Couleur.Rogue) ||
                 (Couleurs_Gris.IsChecked.Value && x.Couleur == Card_Couleur.General))).ToList();
@@ -278,7 +278,7 @@ namespace Star_Wars_Destiny.Fenetre
             filtredCard = filtredCard.Where(x => ((Rare_Commun.IsChecked.Value && x.Rareté == Card_Rarity.Common) ||
                 (Rare_NonCommun.IsChecked.Value && x.Rareté == Card_Rarity.Uncommon) ||
                 (Rare_Rare.IsChecked.Value && x.Rareté == Card_Rarity.Rare) ||
-                (Rare_Legendaire.IsChecked.Value && x.Rareté == Card_Rarity.Premium) ||
+                (Rare_Legendaire.IsChecked.Value && x.Rareté == Card_Rarity.Legendary) ||
                 (Rare_Starter.IsChecked.Value && x.Rareté == Card_Rarity.Starter))).ToList();
 
             // Search terms are separated by '#' and joined into one alternation regex. The first
