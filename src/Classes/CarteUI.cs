@@ -30,10 +30,10 @@ namespace Star_Wars_Destiny.Classes
          DependencyProperty.Register("CarteUI_Carte", typeof(Card), typeof(CarteUI), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty FaceProperty =
-         DependencyProperty.Register("CarteUI_Face", typeof(CardFace), typeof(CarteUI), new UIPropertyMetadata(null));
+         DependencyProperty.Register("CarteUI_Face", typeof(CardFace), typeof(CarteUI), new UIPropertyMetadata(CardFace.Back));
 
         public static readonly DependencyProperty TurnProperty =
-         DependencyProperty.Register("CarteUI_Turn", typeof(CardOrientation), typeof(CarteUI), new UIPropertyMetadata(null));
+         DependencyProperty.Register("CarteUI_Turn", typeof(CardOrientation), typeof(CarteUI), new UIPropertyMetadata(CardOrientation.Top));
 
         public DiceUI AttachedDice;
 
