@@ -216,8 +216,8 @@ namespace Star_Wars_Destiny.Fenetre
         }
 
         /// <summary>
-        /// Picks the image the same way as the tiles, but without the fallback, so a missing file
-        /// is not caught here.
+        /// Picks the image the same way as the tiles, with the same fallback, so a deck without a
+        /// picture (ID -1) or a missing file shows the packaged placeholder.
         /// </summary>
         private void Reload_Information_Image()
         {
@@ -227,8 +227,16 @@ namespace Star_Wars_Destiny.Fenetre
                 uri = "pack://application:,,,/Images/EmptyCard.png";
             else
                 uri = string.Format("file:///{0}/Images/{1}.jpg", assemblyLocation, SelectedDeck.Image.GetStrIndex());
-            DeckPreview_Image.Source = new System.Windows.Media.Imaging.BitmapImage(new
-                Uri(uri));
+            try
+            {
+                DeckPreview_Image.Source = new System.Windows.Media.Imaging.BitmapImage(new
+                    Uri(uri));
+            }
+            catch (Exception)
+            {
+                DeckPreview_Image.Source = new System.Windows.Media.Imaging.BitmapImage(new
+                    Uri("pack://application:,,,/Images/EmptyCard.png"));
+            }
         }
 
         private void Reload_Information_Name()
