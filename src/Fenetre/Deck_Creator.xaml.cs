@@ -735,11 +735,12 @@ namespace Star_Wars_Destiny.Fenetre
             newdeck.Nom = order + " (" + i.ToString() + ")";
             DataBase.AllDeck.Add(newdeck);
             // After saving, the data is reloaded from disk and the tile list is rebuilt, so that
-            // the tiles and their IDs match the reloaded DataBase.AllDeck. SelectedDeck and the
-            // preview are not refreshed here.
+            // the tiles and their IDs match the reloaded DataBase.AllDeck. SelectedDeck is pointed
+            // at the reloaded deck of the same name; the preview is not refreshed here.
             DataBase.SaveDeckXML();
             Star_Wars_Destiny.Classes.DataBase.LoadXML();
             DataBase.LoadDeckXML();
+            SelectedDeck = DataBase.AllDeck.Find(x => x.Nom == SelectedDeck.Nom);
 
             Recreate_DeckList();
         }
