@@ -44,7 +44,8 @@ namespace Star_Wars_Destiny.Fenetre
         /// <summary>
         /// Stays false until the first full load. Handlers that write back into the deck check it,
         /// so filling the controls in ReloadDeckData does not count as a user change;
-        /// Deck_Nom_TextChanged also clears it for a moment to block its own re-entry.
+        /// Deck_Nom_TextChanged also clears it for a moment to block its own re-entry, and
+        /// ReloadPersonnageData around the "Deux dés" box that it fills.
         /// </summary>
         private bool loaded = false;
 
@@ -251,7 +252,11 @@ namespace Star_Wars_Destiny.Fenetre
                     // Met a jour le nombre de dés du perso
                     if (SelectedPersoCard.Key.C == 0) Dés.IsEnabled = false;
                     else Dés.IsEnabled = true;
+                    // Showing the selection is not a user's change: NbrDés_Checked must not act on it.
+                    bool wasLoaded = loaded;
+                    loaded = false;
                     Dés.IsChecked = SelectedPersoCard.Value;
+                    loaded = wasLoaded;
                 }
 
                 // The total counts every character in the deck, not only the selected one: two
