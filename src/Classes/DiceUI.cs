@@ -97,18 +97,42 @@ namespace Star_Wars_Destiny.Classes
             Children.Add(frameImage);
         }
 
+        private static Random random = new Random();
+        private TextBlock faceText;
+
+        /// <summary>
+        /// Rolls the die: shows one of the six faces of the card's die, drawn at random.
+        /// </summary>
         public void Shuffle()
         {
+            FaceShowed = Carte.Dés.faces[random.Next(6)];
+            SetIcone();
         }
 
+        /// <summary>
+        /// Writes the face shown over the picture and the frame, in place of the previous one.
+        /// </summary>
         private void SetIcone()
         {
+            if (faceText != null) Children.Remove(faceText);
+            faceText = new TextBlock
+            {
+                FontSize = 9,
+                FontWeight = FontWeights.Bold,
+                TextWrapping = TextWrapping.Wrap,
+                TextAlignment = TextAlignment.Center,
+                VerticalAlignment = VerticalAlignment.Center,
+                Background = new SolidColorBrush(Color.FromArgb(180, 255, 255, 255))
+            };
             if (FaceShowed.Cost > 0)
             {
+                faceText.Text = FaceShowed.Value + " " + FaceShowed.Type + " /" + FaceShowed.Cost;
             }
             else
             {
+                faceText.Text = FaceShowed.Value + " " + FaceShowed.Type;
             }
+            Children.Add(faceText);
         }
     }
 }
