@@ -241,10 +241,10 @@ namespace Star_Wars_Destiny.Classes
 
         public void RemoveDice(DiceUI dui)
         {
-            // The die goes back to BackedDice but stays a child of DicesGrid until the dice row is
-            // rebuilt.
+            // The die goes back to BackedDice and the dice row is rebuilt without it.
             InGameDice.Remove(dui);
             BackedDice.Add(dui);
+            RefreshDice();
         }
 
         private void KILL()
@@ -253,8 +253,8 @@ namespace Star_Wars_Destiny.Classes
         }
 
         /// <summary>
-        /// Only layout and tokens are redrawn here; the dice row is drawn by PlayPerso and PlayDice
-        /// directly.
+        /// Only layout and tokens are redrawn here; the dice row is drawn by PlayPerso, PlayDice and
+        /// RemoveDice directly.
         /// </summary>
         public void Update(){
             if(needRefresh) Refresh();
