@@ -632,6 +632,7 @@ namespace Star_Wars_Destiny.Fenetre
             else
                 SelectedOtherCard = SelectedDeck.OtherCard[0];
 
+            SortOtherCard(Sort.SelectedIndex);
             ReloadCardList();
             ReloadSelectedOtherCard();
         }
