@@ -94,6 +94,7 @@ namespace Star_Wars_Destiny.Classes
                 Dices.Remove(carteui.AttachedDice);
                 InGameDice.Remove(carteui.AttachedDice);
                 BackedDice.Remove(carteui.AttachedDice);
+                RefreshDice();
             }
             Upgrade.Remove(carteui);
             needRefresh = true;
@@ -221,7 +222,6 @@ namespace Star_Wars_Destiny.Classes
         }
 
         public void PlayPerso(){
-            DicesGrid.Children.Clear();
             // Every backed die moves to play at once, and BackedDice is cleared afterwards because
             // it cannot be changed during the loop.
             foreach (DiceUI uiDice in BackedDice)
@@ -237,6 +237,7 @@ namespace Star_Wars_Destiny.Classes
             dui.Shuffle();
             DicesGrid.Children.Add(dui);
             InGameDice.Add(dui);
+            BackedDice.Remove(dui);
         }
 
         public void RemoveDice(DiceUI dui)
@@ -253,8 +254,8 @@ namespace Star_Wars_Destiny.Classes
         }
 
         /// <summary>
-        /// Only layout and tokens are redrawn here; the dice row is drawn by PlayPerso, PlayDice and
-        /// RemoveDice directly.
+        /// Only layout and tokens are redrawn here; the dice row is drawn by PlayPerso, PlayDice,
+        /// RemoveDice and RemoveUpgrade directly.
         /// </summary>
         public void Update(){
             if(needRefresh) Refresh();
