@@ -142,10 +142,12 @@ namespace Star_Wars_Destiny.Classes
             HorizontalAlignment = HorizontalAlignment.Center;
             VerticalAlignment = VerticalAlignment.Center;
 
-            Source = CardBitmap;
-
             path = "pack://application:,,,/Images/CardBack.png";
             BackBitmap = new BitmapImage(new Uri(path));
+            // A flip holds its last face on Source; it is removed so the side kept in
+            // IsFrontInView is shown.
+            BeginAnimation(SourceProperty, null);
+            Source = IsFrontInView ? CardBitmap : BackBitmap;
 
             //_________________________________________________________Création des Transformations:
 
@@ -355,6 +357,7 @@ namespace Star_Wars_Destiny.Classes
             if (!IsFrontInView)
             {
                 IsFrontInView = true;
+                BeginAnimation(SourceProperty, null);
                 Source = CardBitmap;
             }
         }
@@ -365,6 +368,7 @@ namespace Star_Wars_Destiny.Classes
             if (IsFrontInView)
             {
                 IsFrontInView = false;
+                BeginAnimation(SourceProperty, null);
                 Source = BackBitmap;
             }
         }
