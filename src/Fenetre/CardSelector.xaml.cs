@@ -283,12 +283,12 @@ namespace Star_Wars_Destiny.Fenetre
 
             // Search terms are separated by '#' and joined into one alternation regex. The first
             // term appears twice, which does not change the matches. An empty term gives an empty
-            // group, which matches every card. The terms are used as raw regex, so unbalanced
-            // brackets in the text box make Regex.IsMatch throw.
+            // group, which matches every card. The terms are escaped, so they match as plain text
+            // and a bracket in the text box is searched for like any other character.
             string[] filtreNom = Recherche_TxtBox.Text.Split('#');
 
-            string reg = (string.Format("({0})", filtreNom[0].ToLower()));
-            foreach (var item in filtreNom) reg += (string.Format("|({0})", item.ToLower()));
+            string reg = (string.Format("({0})", Regex.Escape(filtreNom[0].ToLower())));
+            foreach (var item in filtreNom) reg += (string.Format("|({0})", Regex.Escape(item.ToLower())));
 
             filtredCard = filtredCard.Where(x =>
             ((Regex.IsMatch(x.Nom.ToLower(), reg)) ||
