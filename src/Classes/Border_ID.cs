@@ -16,7 +16,7 @@ namespace Star_Wars_Destiny.Classes
             set { SetValue(IDProperty, value); }
         }
         public static readonly DependencyProperty IDProperty =
-        DependencyProperty.Register("Border_ID", typeof(int), typeof(Border_ID), new UIPropertyMetadata(0));
+        DependencyProperty.Register("ID", typeof(int), typeof(Border_ID), new UIPropertyMetadata(0));
 
     }
 }

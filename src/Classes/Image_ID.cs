@@ -15,7 +15,7 @@ namespace Star_Wars_Destiny.Classes
             set { SetValue(IDProperty, value); }
         }
         public static readonly DependencyProperty IDProperty =
-        DependencyProperty.Register("Image_ID", typeof(int), typeof(Image_ID), new UIPropertyMetadata(0));
+        DependencyProperty.Register("ID", typeof(int), typeof(Image_ID), new UIPropertyMetadata(0));
 
     }
 }
