@@ -20,12 +20,17 @@ namespace Star_Wars_Destiny.Fenetre
     public partial class Reload_Time : Window
     {
         private Thread t;
+        /// <summary>
+        /// Set when the window closes; the download stops at the next set or picture.
+        /// </summary>
+        private volatile bool closed = false;
         public Reload_Time()
         {
             InitializeComponent();
         }
         /// <summary>
-        /// Runs on a worker thread, so every UI change goes through Dispatcher.Invoke.
+        /// Runs on a worker thread, then on pool threads after the first await, so every UI change
+        /// goes through Dispatcher.Invoke and closing the window is seen through closed.
         /// </summary>
         private async void Reload_Data()
         {
@@ -51,6 +56,8 @@ namespace Star_Wars_Destiny.Fenetre
                 // Each page's cards are appended to the list, so after the loop it holds every
                 // extension.
                 DataBase.AllCard = (DataBase.AllCard.Concat(await DataBase_Loader.LoadData(HTML))).ToList();
+                // Closed before the end: nothing is saved, the files on disk stay as they were.
+                if (closed) return;
 
                 // With 4 extensions the bar shows 0, 25, 50, 75; it only reaches 100 during the
                 // image pass.
@@ -71,7 +78,7 @@ namespace Star_Wars_Destiny.Fenetre
                     
                 }
 
-            Dispatcher.Invoke(() => this.Close());
+            if (!closed) Dispatcher.Invoke(() => this.Close());
         }
 
         public async Task<int> DownloadImages()
@@ -90,6 +97,7 @@ namespace Star_Wars_Destiny.Fenetre
 
             foreach (Card c in DataBase.AllCard)
             {
+                if (closed) break;
                 // Extension is shifted by one and padded, so extension 0 and card 7 give file
                 // 01007.jpg.
                 string Ext = (c.Extension + 1).ToString().PadLeft(2, '0');
@@ -138,6 +146,7 @@ namespace Star_Wars_Destiny.Fenetre
         
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            closed = true;
             if (t != null && t.IsAlive)
                 t.Abort();
         }
