@@ -45,6 +45,12 @@ namespace Star_Wars_Destiny.Fenetre
             string[] extensions = DataBase_Loader.GetAllExtension(Html);
 
             int count = extensions.Count();
+            // No set read (the site could not be reached): the saved cards are kept as they are.
+            if (count == 0)
+            {
+                Dispatcher.Invoke(() => Text1.Text = "Le site est inaccessible, la base de donnée n'a pas été modifiée");
+                return;
+            }
 
             DataBase.AllCard.Clear();
 
