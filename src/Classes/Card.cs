@@ -8,7 +8,7 @@ namespace Star_Wars_Destiny.Classes
         public int ID = -1;
         public int Extension = 0;
         public string Nom = "ZZZZ";
-        public string SubName;
+        public string SubName = "";
         public Card_Affiliation Affiliation = Card_Affiliation.Neutral;
         public Card_Couleur Couleur = Card_Couleur.None;
         public int P = 200;

@@ -44,6 +44,10 @@ namespace DeckBuilder.Tests
             AssertSameCard(withoutDie, loaded);
             Assert.False(loaded.Dés.Has);
             Assert.All(loaded.Dés.faces, Assert.Null);
+
+            // A card whose SubName was never set saves with an empty one.
+            Card noSubName = new Card { Nom = "Tirs de barrage", Dés = new Dice() };
+            Assert.Equal("", Card.LoadFromXElement(noSubName.GetXElement()).SubName);
         }
 
         [Fact]
