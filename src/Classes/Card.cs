@@ -128,6 +128,7 @@ namespace Star_Wars_Destiny.Classes
         /// compare equal even if other fields differ.
         /// </summary>
         public int CompareTo(Card that){
+            if (ReferenceEquals(that, null)) return 1;
             if (this < that) return -1;
             if (this == that) return 0;
             else return 1;
@@ -168,6 +169,7 @@ namespace Star_Wars_Destiny.Classes
         //Equals
         public static bool operator ==(Card _x, Card _y)
         {
+            if (ReferenceEquals(_x, null) || ReferenceEquals(_y, null)) return ReferenceEquals(_x, _y);
             if (_x.Extension == _y.Extension)
             {
                 return _x.ID == _y.ID;
@@ -176,6 +178,7 @@ namespace Star_Wars_Destiny.Classes
         }
         public static bool operator !=(Card _x, Card _y)
         {
+            if (ReferenceEquals(_x, null) || ReferenceEquals(_y, null)) return !ReferenceEquals(_x, _y);
             if (_x.Extension != _y.Extension)
             {
                 return true;
