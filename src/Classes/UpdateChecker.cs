@@ -63,12 +63,12 @@ namespace Star_Wars_Destiny.Classes
         {
             string[] lignes = content.Split(new char[] { '\n' });
             string vActual = "";
-            // Expects the second line to contain "V" followed by the version and a space, e.g.
-            // "V1.2 notes" gives "1.2"; with no trailing space the loop runs off the end.
+            // Expects the second line to contain "V" followed by the version, ended by a space, a
+            // carriage return or the end of the line, e.g. "V1.2 notes" gives "1.2".
             string Nindex = lignes[1].Split(new char[] { 'V' })[1];
 
             int index = 0;
-            while (Nindex[index] !=' ')
+            while (index < Nindex.Length && Nindex[index] != ' ' && Nindex[index] != '\r')
             {
                 vActual += Nindex[index].ToString();
                 index++;

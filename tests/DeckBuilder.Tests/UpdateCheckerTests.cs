@@ -20,6 +20,8 @@ namespace DeckBuilder.Tests
             {
                 UpdateChecker.VERSION = "1.9";
                 Assert.Equal("1.10", CallPrivate("GetVersionsFromFile", "Note de mise à jour\nV1.10 du 2 mars\n- corrections"));
+                Assert.Equal("1.10", CallPrivate("GetVersionsFromFile", "Note de mise à jour\nV1.10"));
+                Assert.Equal("1.10", CallPrivate("GetVersionsFromFile", "Note de mise à jour\r\nV1.10\r\n- corrections"));
                 Assert.Equal(true, CallPrivate("CheckUpdateVersion", "1.10"));
                 Assert.Equal(false, CallPrivate("CheckUpdateVersion", "1.9"));
                 Assert.Equal(false, CallPrivate("CheckUpdateVersion", "1.8"));
