@@ -693,6 +693,8 @@ namespace Star_Wars_Destiny.Fenetre
 
         private void EditButton_Click(object sender, RoutedEventArgs e)
         {
+            // With no deck there is nothing to edit.
+            if (SelectedDeck == null) return;
             Deck_Creator_Modif DCM = new Deck_Creator_Modif();
             DCM.SelectedDeck = SelectedDeck;
             Application.Current.MainWindow = DCM;
@@ -727,6 +729,8 @@ namespace Star_Wars_Destiny.Fenetre
         /// </summary>
         private void DuplicateButton_Click(object sender, RoutedEventArgs e)
         {
+            // With no deck there is nothing to copy.
+            if (SelectedDeck == null) return;
             string order = SelectedDeck.Nom;
             int i = 1;
             while (System.IO.File.Exists("Decks\\" + order + " (" + i.ToString() + ").xml"))
