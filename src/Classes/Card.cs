@@ -17,7 +17,7 @@ namespace Star_Wars_Destiny.Classes
         public Card_Type Type = Card_Type.None;
         public Card_Rarity Rareté = Card_Rarity.Common;
         public string Info = "";
-        public Dice Dés;
+        public Dice Dés = new Dice();
 
         public Card(){
 

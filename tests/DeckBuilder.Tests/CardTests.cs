@@ -45,9 +45,11 @@ namespace DeckBuilder.Tests
             Assert.False(loaded.Dés.Has);
             Assert.All(loaded.Dés.faces, Assert.Null);
 
-            // A card whose SubName was never set saves with an empty one.
-            Card noSubName = new Card { Nom = "Tirs de barrage", Dés = new Dice() };
-            Assert.Equal("", Card.LoadFromXElement(noSubName.GetXElement()).SubName);
+            // A card whose SubName and die were never set, like a deck's card missing from the
+            // database, saves with an empty subtitle and no die.
+            loaded = Card.LoadFromXElement(new Card { Nom = "Tirs de barrage" }.GetXElement());
+            Assert.Equal("", loaded.SubName);
+            Assert.False(loaded.Dés.Has);
         }
 
         [Fact]
