@@ -23,7 +23,6 @@ namespace Star_Wars_Destiny.Classes
         public static double VerticalScrollListCard = 0.0;
 
         private static string pathCartesData = "Cartes_DataBase.xml";
-        private static string pathDecksData = "Decks_DataBase.xml";
         private static string pathConfigData = "Config.cfg";
 
         public static int WindowWidth = 1600;
@@ -105,23 +104,19 @@ namespace Star_Wars_Destiny.Classes
         {
             AllDeck.Clear();
             foreach (string deckNameNE in DeckList){
-                // A file that is not well-formed XML throws here, outside the try, and stops the
-                // whole load.
-                XElement xmlData = XElement.Load(deckNameNE);
-                string deckName = Path.GetFileNameWithoutExtension(deckNameNE);
-
-                XElement deckData = xmlData.Element("Deck");
+                // A file that cannot be read or loaded as a deck is reported and skipped, and the
+                // other decks still load.
                 try{
+                    XElement xmlData = XElement.Load(deckNameNE);
+                    string deckName = Path.GetFileNameWithoutExtension(deckNameNE);
+
+                    XElement deckData = xmlData.Element("Deck");
                     Deck deckToAdd = Deck.LoadFromXElement(deckData);
                     deckToAdd.Nom = deckName;
                     AllDeck.Add(deckToAdd);
                 }catch(Exception e){
-                    // This message shows only if the separate pathDecksData file exists; otherwise
-                    // a bad deck file is skipped silently.
-                    if (File.Exists(pathDecksData))
-                    {
-                        ShowMsgBow("Deck Data XML file cannot be loaded : " + deckNameNE + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
-                    }
+                    ShowMsgBow("Deck Data XML file cannot be loaded : " + deckNameNE + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
+                    continue;
                 }
 
 
