@@ -16,8 +16,8 @@ namespace Star_Wars_Destiny.Classes
         public List<CarteUI> Upgrade = new List<CarteUI>();
 
         /// <summary>
-        /// A fixed 5 by 5 grid; each card spans 2 by 2, so with the character in column 3 at most
-        /// three upgrades land in a column inside the grid.
+        /// A fixed 5 by 5 grid; each card spans 2 by 2, so with the character in column 3 three
+        /// upgrades fan out to the left, and any further upgrade stays in column 0.
         /// </summary>
         public SupportUI(){
             RowDefinitions.Add(new RowDefinition());
@@ -62,9 +62,9 @@ namespace Star_Wars_Destiny.Classes
                 upgrade.SetValue(Grid.RowSpanProperty, 2);
                 upgrade.SetValue(Grid.ColumnSpanProperty, 2);
                 upgrade.SetValue(Grid.RowProperty, decal);
-                // Each upgrade is offset one row down and one column left, and inserted first so
-                // it draws beneath the earlier ones.
-                upgrade.SetValue(Grid.ColumnProperty, 3 - decal);
+                // Each upgrade is offset one row down and one column left, down to column 0, and
+                // inserted first so it draws beneath the earlier ones.
+                upgrade.SetValue(Grid.ColumnProperty, System.Math.Max(0, 3 - decal));
                 Children.Insert(0, upgrade);
                 decal++;
             }
