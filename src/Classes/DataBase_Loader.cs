@@ -25,18 +25,19 @@ namespace Star_Wars_Destiny.Classes
         public static string GetHTML(string path)
         {
             
-            WebClient Client = new WebClient();
-            try
+            using (WebClient Client = new WebClient())
             {
-                Stream strm = Client.OpenRead(path);
-                StreamReader sr = new StreamReader(strm);
-                string resultat = sr.ReadToEnd();
-                return resultat;
-            }
-            catch
-            {
-                Console.WriteLine("Pas de Connection Internet");
-                return "";
+                try
+                {
+                    Stream strm = Client.OpenRead(path);
+                    using (StreamReader sr = new StreamReader(strm))
+                        return sr.ReadToEnd();
+                }
+                catch
+                {
+                    Console.WriteLine("Pas de Connection Internet");
+                    return "";
+                }
             }
         }
 

@@ -75,6 +75,7 @@ namespace Star_Wars_Destiny.Classes
                 list[k] = list[n];
                 list[n] = value;
             }
+            provider.Dispose();
         }
 
         private void Refresh(){

@@ -52,11 +52,12 @@ namespace Star_Wars_Destiny.Classes
 
         private static string GetFileInfoFile()
         {
-            WebClient Client = new WebClient();
-           
-            Stream strm = Client.OpenRead(UPDATE_INFO_LINK);
-            StreamReader sr = new StreamReader(strm);
-            return sr.ReadToEnd();
+            using (WebClient Client = new WebClient())
+            {
+                Stream strm = Client.OpenRead(UPDATE_INFO_LINK);
+                using (StreamReader sr = new StreamReader(strm))
+                    return sr.ReadToEnd();
+            }
         }
 
         private static string GetVersionsFromFile(string content)
