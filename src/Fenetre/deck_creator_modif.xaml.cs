@@ -201,8 +201,16 @@ namespace Star_Wars_Destiny.Fenetre
                 {
                     Margin = new Thickness(5),
                     ID = i,
-                    Source = new BitmapImage(new Uri(source)),
                 };
+                // A picture that cannot be loaded shows the packed empty card, as in the previews.
+                try
+                {
+                    img.Source = new BitmapImage(new Uri(source));
+                }
+                catch (Exception)
+                {
+                    img.Source = new BitmapImage(new Uri("pack://application:,,,/Images/EmptyCard.png"));
+                }
                 // Two images per row: the index i=5 goes to row 2, column 1. The grid has four
                 // fixed rows, so up to seven characters plus the add button fit.
                 img.SetValue(Grid.RowProperty, i / 2);
@@ -306,8 +314,16 @@ namespace Star_Wars_Destiny.Fenetre
                 {
                     Margin = new Thickness(5),
                     ID = pair.Value,
-                    Source = new BitmapImage(new Uri(source)),
                 };
+                // A picture that cannot be loaded shows the packed empty card, as in the previews.
+                try
+                {
+                    img.Source = new BitmapImage(new Uri(source));
+                }
+                catch (Exception)
+                {
+                    img.Source = new BitmapImage(new Uri("pack://application:,,,/Images/EmptyCard.png"));
+                }
                 // Eight per row: the tenth card (i=9) goes to row 1, column 1. After exactly eight
                 // cards the add button lands in row 1, column 0, which was added inside the loop.
                 img.SetValue(Grid.RowProperty, i / 8);
@@ -367,8 +383,16 @@ namespace Star_Wars_Destiny.Fenetre
                 {
                     Margin = new Thickness(5),
                     ID = i,
-                    Source = new BitmapImage(new Uri(source)),
                 };
+                // A picture that cannot be loaded shows the packed empty card, as in the previews.
+                try
+                {
+                    img.Source = new BitmapImage(new Uri(source));
+                }
+                catch (Exception)
+                {
+                    img.Source = new BitmapImage(new Uri("pack://application:,,,/Images/EmptyCard.png"));
+                }
                 // Two terrains per row in a grid with three fixed rows.
                 img.SetValue(Grid.RowProperty, i / 2);
                 img.SetValue(Grid.ColumnProperty, i % 2);
