@@ -78,7 +78,7 @@ namespace Star_Wars_Destiny.Classes
                 }
                 Console.WriteLine("Cards Loaded from XML file '" + pathCartesData + "'!");
             }catch (Exception e) {
-                ShowMsgBow("Cartes Data XML file doesn't exist or cannot be loaded : " + pathCartesData + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
+                ShowMsgBox("Cartes Data XML file doesn't exist or cannot be loaded : " + pathCartesData + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
             }
 
             // The folder is created so GetFiles does not throw on a first run.
@@ -96,7 +96,7 @@ namespace Star_Wars_Destiny.Classes
                 }
                 Console.WriteLine("Config : Extensions loaded");
             }catch (Exception e){
-                ShowMsgBow("Config.cfg file doesn't exist or cannot be loaded : " + pathConfigData + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
+                ShowMsgBox("Config.cfg file doesn't exist or cannot be loaded : " + pathConfigData + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
             }
         }
 
@@ -115,7 +115,7 @@ namespace Star_Wars_Destiny.Classes
                     deckToAdd.Nom = deckName;
                     AllDeck.Add(deckToAdd);
                 }catch(Exception e){
-                    ShowMsgBow("Deck Data XML file cannot be loaded : " + deckNameNE + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
+                    ShowMsgBox("Deck Data XML file cannot be loaded : " + deckNameNE + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
                     continue;
                 }
 
@@ -125,7 +125,7 @@ namespace Star_Wars_Destiny.Classes
         }
 
         //Permet d'afficher une msg box le temps de l'initialisation
-        public static bool? ShowMsgBow(string text, string titre = "Erreur", MsgBoxSymbole symbole = MsgBoxSymbole.Croix)
+        public static bool? ShowMsgBox(string text, string titre = "Erreur", MsgBoxSymbole symbole = MsgBoxSymbole.Croix)
         {
             Fenetre.MessageBox mb = new MessageBox(text, titre, symbole);
             mb.ShowDialog();

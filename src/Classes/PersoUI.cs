@@ -169,8 +169,8 @@ namespace Star_Wars_Destiny.Classes
 
             // Damage is drawn with as few tokens as possible: 7 damage gives two 3-tokens and one
             // 1-token.
-            int nbCirlce = Damage / 3;
-            for (int i=0; i < nbCirlce; i++)
+            int nbCircle = Damage / 3;
+            for (int i=0; i < nbCircle; i++)
             {
                 left.ColumnDefinitions.Add(new ColumnDefinition());
                 TokenUI circle = new TokenUI();

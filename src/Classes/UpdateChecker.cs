@@ -16,7 +16,7 @@ namespace Star_Wars_Destiny.Classes
         /// <summary>
         /// A download failure is rethrown with a French message, so callers must catch it.
         /// </summary>
-        public static void CheckUpadte()
+        public static void CheckUpdate()
         {
             string FileContent ="";
             try

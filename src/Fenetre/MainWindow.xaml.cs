@@ -26,11 +26,11 @@ namespace Star_Wars_Destiny.Fenetre
             if (!stg.CheckForUpdate) return;
             try
             {
-                UpdateChecker.CheckUpadte();
+                UpdateChecker.CheckUpdate();
             }
             catch (Exception ex)
             {
-                DataBase.ShowMsgBow(ex.Message);
+                DataBase.ShowMsgBox(ex.Message);
             }
         }
 
