@@ -26,7 +26,7 @@ namespace Star_Wars_Destiny.Classes
         /// </summary>
         Storyboard AnimationRotation;
         #endregion
-        public static readonly DependencyProperty IDProperty =
+        public static readonly DependencyProperty CarteProperty =
          DependencyProperty.Register("CarteUI_Carte", typeof(Card), typeof(CarteUI), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty FaceProperty =
@@ -91,9 +91,9 @@ namespace Star_Wars_Destiny.Classes
         //Carte de l'image
         public Card Carte
         {
-            get { return (Card)GetValue(IDProperty); }
+            get { return (Card)GetValue(CarteProperty); }
             // Assigning a card rebuilds the image, the transforms and the animation.
-            set { SetValue(IDProperty, value); ReassigneCard(); }
+            set { SetValue(CarteProperty, value); ReassigneCard(); }
         }
   
         //Côté de la carte à afficher
@@ -164,13 +164,13 @@ namespace Star_Wars_Destiny.Classes
             //_________________________________________________________Création de l'animation d'orientation
 
             // Reduce X
-            DoubleAnimation ToRight = new DoubleAnimation()
+            DoubleAnimation ReduceX = new DoubleAnimation()
             {
                 From = 1,
                 To = 0.7,
                 Duration = TimeSpan.FromMilliseconds(timespeed)
             };
-            DoubleAnimation Skew2x = new DoubleAnimation()
+            DoubleAnimation ReduceY = new DoubleAnimation()
             {
                 From = 1,
                 To = 0.7,
@@ -189,11 +189,11 @@ namespace Star_Wars_Destiny.Classes
 
             imageanimation.KeyFrames.Add(Frame);
 
-            Storyboard.SetTarget(ToRight, this);
-            Storyboard.SetTargetProperty(ToRight, new PropertyPath("RenderTransform.Children[1].ScaleX"));
+            Storyboard.SetTarget(ReduceX, this);
+            Storyboard.SetTargetProperty(ReduceX, new PropertyPath("RenderTransform.Children[1].ScaleX"));
 
-            Storyboard.SetTarget(Skew2x, this);
-            Storyboard.SetTargetProperty(Skew2x, new PropertyPath("RenderTransform.Children[1].ScaleY"));
+            Storyboard.SetTarget(ReduceY, this);
+            Storyboard.SetTargetProperty(ReduceY, new PropertyPath("RenderTransform.Children[1].ScaleY"));
 
             Storyboard.SetTarget(imageanimation, this);
             Storyboard.SetTargetProperty(imageanimation, new PropertyPath(Image.SourceProperty));
@@ -248,8 +248,8 @@ namespace Star_Wars_Destiny.Classes
 
             //Ajout dans le Storyboard
             AnimationRotation = new Storyboard();
-            AnimationRotation.Children.Add(ToRight);
-            AnimationRotation.Children.Add(Skew2x);
+            AnimationRotation.Children.Add(ReduceX);
+            AnimationRotation.Children.Add(ReduceY);
             AnimationRotation.Children.Add(animation3);
             AnimationRotation.Children.Add(animation4);
             AnimationRotation.Children.Add(animation5);

@@ -103,24 +103,24 @@ namespace Star_Wars_Destiny.Classes
         public static void LoadDeckXML()
         {
             AllDeck.Clear();
-            foreach (string deckNameNE in DeckList){
+            foreach (string deckPath in DeckList){
                 // A file that cannot be read or loaded as a deck is reported and skipped, and the
                 // other decks still load.
                 try{
-                    XElement xmlData = XElement.Load(deckNameNE);
-                    string deckName = Path.GetFileNameWithoutExtension(deckNameNE);
+                    XElement xmlData = XElement.Load(deckPath);
+                    string deckName = Path.GetFileNameWithoutExtension(deckPath);
 
                     XElement deckData = xmlData.Element("Deck");
                     Deck deckToAdd = Deck.LoadFromXElement(deckData);
                     deckToAdd.Nom = deckName;
                     AllDeck.Add(deckToAdd);
                 }catch(Exception e){
-                    ShowMsgBox("Deck Data XML file cannot be loaded : " + deckNameNE + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
+                    ShowMsgBox("Deck Data XML file cannot be loaded : " + deckPath + "'!" + e.Message, "Erreur", MsgBoxSymbole.Croix);
                     continue;
                 }
 
 
-                Console.WriteLine("Deck Loaded from XML file '" + deckNameNE + "'!");
+                Console.WriteLine("Deck Loaded from XML file '" + deckPath + "'!");
             }
         }
 

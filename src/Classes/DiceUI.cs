@@ -14,18 +14,18 @@ namespace Star_Wars_Destiny.Classes
         /// The registered names differ from the CLR property names, so XAML bindings by name will
         /// not find these properties.
         /// </summary>
-        public static readonly DependencyProperty IDProperty = DependencyProperty.Register("DiceUI_Carte", typeof(Card), typeof(DiceUI), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty CarteProperty = DependencyProperty.Register("DiceUI_Carte", typeof(Card), typeof(DiceUI), new UIPropertyMetadata(null));
         public static readonly DependencyProperty FaceProperty = DependencyProperty.Register("DiceUI_Face", typeof(Dice_Face), typeof(DiceUI), new UIPropertyMetadata(null));
 
         /// <summary>
-        /// Only the setter rebuilds the visuals; a SetValue call or a binding on IDProperty
+        /// Only the setter rebuilds the visuals; a SetValue call or a binding on CarteProperty
         /// bypasses ReassigneCard.
         /// </summary>
         public Card Carte
         {
-            get { return (Card)GetValue(IDProperty); }
+            get { return (Card)GetValue(CarteProperty); }
             set{
-                SetValue(IDProperty, value);
+                SetValue(CarteProperty, value);
                 ReassigneCard();
             }
         }

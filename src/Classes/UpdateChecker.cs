@@ -66,12 +66,12 @@ namespace Star_Wars_Destiny.Classes
             string vActual = "";
             // Expects the second line to contain "V" followed by the version, ended by a space, a
             // carriage return or the end of the line, e.g. "V1.2 notes" gives "1.2".
-            string Nindex = lignes[1].Split(new char[] { 'V' })[1];
+            string afterV = lignes[1].Split(new char[] { 'V' })[1];
 
             int index = 0;
-            while (index < Nindex.Length && Nindex[index] != ' ' && Nindex[index] != '\r')
+            while (index < afterV.Length && afterV[index] != ' ' && afterV[index] != '\r')
             {
-                vActual += Nindex[index].ToString();
+                vActual += afterV[index].ToString();
                 index++;
             }
             return vActual;

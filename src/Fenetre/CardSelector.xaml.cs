@@ -215,7 +215,7 @@ namespace Star_Wars_Destiny.Fenetre
             // GenerateList. For example, row 2, column 3 gives 2*6+3 = 15.
             Image_ID img = new Image_ID() { ID = Ligne * 6 + Colonne };
             img.Source = bit;
-            img.MouseDown += Image_MouseLeftButtonUp;
+            img.MouseDown += Image_MouseDown;
             img.SetValue(Grid.RowProperty, Ligne);
             img.SetValue(Grid.ColumnProperty, Colonne);
 
@@ -344,7 +344,7 @@ namespace Star_Wars_Destiny.Fenetre
             }
         }
 
-        private void Image_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void Image_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {

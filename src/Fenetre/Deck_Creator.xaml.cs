@@ -65,7 +65,7 @@ namespace Star_Wars_Destiny.Fenetre
             {
                 // ID is p * 2 + c, which equals the deck's index in DataBase.AllDeck because tiles
                 // fill two columns per row in list order. For example, the third deck has p = 1
-                // and c = 0, so ID = 2. Image_MouseLeftButtonUp relies on this to find the deck.
+                // and c = 0, so ID = 2. Image_MouseDown relies on this to find the deck.
                 // The two must stay in step if the number of columns changes.
                 Border_ID Paneau = new Border_ID()
                 {
@@ -114,7 +114,7 @@ namespace Star_Wars_Destiny.Fenetre
                 }
                 // The handler is attached to the image only, so clicks on the name strip do not
                 // select a deck.
-                I.MouseDown += Image_MouseLeftButtonUp;
+                I.MouseDown += Image_MouseDown;
                 I.SetValue(Grid.RowProperty, 0);
                 GridInfo.Children.Add(I);
 
@@ -163,7 +163,7 @@ namespace Star_Wars_Destiny.Fenetre
         /// The path image → Grid → Border_ID must match the tile structure built in
         /// Recreate_DeckList, or the casts return null.
         /// </summary>
-        private void Image_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void Image_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
             {
@@ -509,13 +509,13 @@ namespace Star_Wars_Destiny.Fenetre
                 };
                 TB.SetValue(Grid.RowProperty, i + 1);
                 DeckPreview_Cartes.Children.Add(TB);
-                string NOM = counter.Values.ToList()[i][0].ToString();
+                string Nbr = counter.Values.ToList()[i][0].ToString();
                 TB = new TextBlock()
                 {
                     Foreground = b,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
-                    Text = NOM,
+                    Text = Nbr,
                     Margin = new Thickness(5, 0, 5, 0),
                     TextAlignment = TextAlignment.Center
                 };
@@ -731,12 +731,12 @@ namespace Star_Wars_Destiny.Fenetre
         {
             // With no deck there is nothing to copy.
             if (SelectedDeck == null) return;
-            string order = SelectedDeck.Nom;
+            string baseName = SelectedDeck.Nom;
             int i = 1;
-            while (System.IO.File.Exists("Decks\\" + order + " (" + i.ToString() + ").xml"))
+            while (System.IO.File.Exists("Decks\\" + baseName + " (" + i.ToString() + ").xml"))
                 i++;
             Deck newdeck = SelectedDeck.Clone();
-            newdeck.Nom = order + " (" + i.ToString() + ")";
+            newdeck.Nom = baseName + " (" + i.ToString() + ")";
             DataBase.AllDeck.Add(newdeck);
             // After saving, the data is reloaded from disk and the tile list is rebuilt, so that
             // the tiles and their IDs match the reloaded DataBase.AllDeck. SelectedDeck is pointed

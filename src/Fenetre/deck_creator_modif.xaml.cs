@@ -328,7 +328,7 @@ namespace Star_Wars_Destiny.Fenetre
                 // cards the add button lands in row 1, column 0, which was added inside the loop.
                 img.SetValue(Grid.RowProperty, i / 8);
                 img.SetValue(Grid.ColumnProperty, i % 8);
-                img.MouseDown += OtherCard_ID_MouseButtonUp;
+                img.MouseDown += OtherCard_ID_MouseDown;
                 i++;
                 if (i % 8 == 0) List_OtherCard.RowDefinitions.Add(new RowDefinition());
                 List_OtherCard.Children.Add(img);
@@ -396,7 +396,7 @@ namespace Star_Wars_Destiny.Fenetre
                 // Two terrains per row in a grid with three fixed rows.
                 img.SetValue(Grid.RowProperty, i / 2);
                 img.SetValue(Grid.ColumnProperty, i % 2);
-                img.MouseDown += Terrain_MouseLeftButtonUp;
+                img.MouseDown += Terrain_MouseDown;
                 i++;
                 List_Terrains.Children.Add(img);
             }
@@ -609,7 +609,7 @@ namespace Star_Wars_Destiny.Fenetre
             }
         }
 
-        private void OtherCard_ID_MouseButtonUp(object sender, MouseButtonEventArgs e)
+        private void OtherCard_ID_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // MouseDown is used so that ClickCount can tell a double click, which opens the picker
             // to replace the card, from a single click, which only selects it.
@@ -678,7 +678,7 @@ namespace Star_Wars_Destiny.Fenetre
             }
         }
 
-        private void Terrain_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void Terrain_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {
