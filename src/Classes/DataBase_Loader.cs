@@ -134,14 +134,14 @@ namespace Star_Wars_Destiny.Classes
             Res.SetCouleur(GetInfo(HTML_Info, "<td data-th=\"Faction\">"));
             // The cell holds "P" or "P/C", e.g. "12/15" gives P = 12 and C = 15; a single value
             // sets only P.
-            string[] ss = GetInfo(HTML_Info, "<td data-th=\"Points/Cost\" class=\"text-nowrap\">").Split(new char[] { '/' });
-            if(ss[0] != "")
-            Res.P = int.Parse(ss[0]);
-            if (ss.Length > 1)
-                Res.C = int.Parse(ss[1]);
-            string sss = GetInfo(HTML_Info, "<td data-th=\"Health\">");
-            if (sss != "")
-                Res.Santé = int.Parse(sss);
+            string[] pointsCost = GetInfo(HTML_Info, "<td data-th=\"Points/Cost\" class=\"text-nowrap\">").Split(new char[] { '/' });
+            if(pointsCost[0] != "")
+            Res.P = int.Parse(pointsCost[0]);
+            if (pointsCost.Length > 1)
+                Res.C = int.Parse(pointsCost[1]);
+            string health = GetInfo(HTML_Info, "<td data-th=\"Health\">");
+            if (health != "")
+                Res.Santé = int.Parse(health);
             Res.SetType( GetInfo(HTML_Info, "<td data-th=\"Type\" >"));
             Res.SetRareté(GetInfo(HTML_Info, "<td data-th=\"Rarity\">"));
             Res.Dés = GetDiceInfo(HTML_Info);

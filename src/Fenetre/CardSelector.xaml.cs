@@ -348,10 +348,10 @@ namespace Star_Wars_Destiny.Fenetre
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                Image_ID sen = sender as Image_ID;
-                // sen.ID indexes the current filtredCard. The grid must therefore come from this
+                Image_ID image = sender as Image_ID;
+                // image.ID indexes the current filtredCard. The grid must therefore come from this
                 // same list and its same order.
-                Selected = filtredCard[sen.ID];
+                Selected = filtredCard[image.ID];
                 ShowZoom();
                 if (e.ClickCount == 2)
                 {
@@ -394,10 +394,10 @@ namespace Star_Wars_Destiny.Fenetre
         private void Sort_Checked(object sender, RoutedEventArgs e)
         {
             if (!loaded) return;
-            CheckBox_ID A = (CheckBox_ID)sender;
+            CheckBox_ID checkBox = (CheckBox_ID)sender;
             // The choice is saved straight into the shared SortSave, so the next CardSelector
             // starts with the same boxes ticked.
-            DataBase.SortSave[A.ID] = A.IsChecked.Value;
+            DataBase.SortSave[checkBox.ID] = checkBox.IsChecked.Value;
             PrepareFiltredCard();
         }
 

@@ -16,10 +16,10 @@ namespace Star_Wars_Destiny.Fenetre
     public partial class Deck_Creator : Window
     {
         public Deck SelectedDeck;
-        private Brush b = new SolidColorBrush(Color.FromArgb(255, 167, 167, 167));
-        private Brush b2 = new SolidColorBrush(Color.FromArgb(255, 37, 37, 38));
-        private Brush b3 = new SolidColorBrush(Color.FromArgb(255, 45, 45, 48));
-        private Brush b4 = new SolidColorBrush(Color.FromArgb(255, 70, 45, 48));
+        private Brush grey = new SolidColorBrush(Color.FromArgb(255, 167, 167, 167));
+        private Brush darkGrey1 = new SolidColorBrush(Color.FromArgb(255, 37, 37, 38));
+        private Brush darkGrey2 = new SolidColorBrush(Color.FromArgb(255, 45, 45, 48));
+        private Brush darkRed = new SolidColorBrush(Color.FromArgb(255, 70, 45, 48));
         private Brush blue1 = new SolidColorBrush(Color.FromArgb(255, 0, 122, 204));
         private Brush blue2 = new SolidColorBrush(Color.FromArgb(100, 81, 142, 203));
         private int[] DiceNumbervalue = new int[10];
@@ -147,7 +147,7 @@ namespace Star_Wars_Destiny.Fenetre
             Button AddButton = new Button()
             {
                 Margin = new Thickness(5),
-                Background = b2,
+                Background = darkGrey1,
                 Style = (Style)FindResource("AddButton")
             };
             AddButton.Click += new RoutedEventHandler(Button_Click);
@@ -261,7 +261,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Terrains.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             TextBlock TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Terrain(s)"
@@ -269,7 +269,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Terrains.Children.Add(TB);
             TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Dé(s)",
@@ -281,7 +281,7 @@ namespace Star_Wars_Destiny.Fenetre
             Rectangle Separateur = new Rectangle()
             {
                 Width = 1,
-                Fill = b
+                Fill = grey
             };
             Separateur.SetValue(Grid.ColumnProperty, 1);
             // The separator spans a fixed 20 rows. Rows beyond that would show no separator.
@@ -308,7 +308,7 @@ namespace Star_Wars_Destiny.Fenetre
                 DeckPreview_Terrains.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = SelectedDeck.Terrain[i].Nom
@@ -319,7 +319,7 @@ namespace Star_Wars_Destiny.Fenetre
                 DéPresence = SelectedDeck.Terrain[i].Dés.Has ? "1" : "-";
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = DéPresence,
@@ -339,7 +339,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Personnages.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             TextBlock TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Personnage(s)"
@@ -347,7 +347,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Personnages.Children.Add(TB);
             TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Dé(s)",
@@ -359,7 +359,7 @@ namespace Star_Wars_Destiny.Fenetre
             Rectangle Separateur = new Rectangle()
             {
                 Width = 1,
-                Fill = b
+                Fill = grey
             };
             Separateur.SetValue(Grid.ColumnProperty, 1);
             Separateur.SetValue(Grid.RowSpanProperty, 20);
@@ -389,7 +389,7 @@ namespace Star_Wars_Destiny.Fenetre
                 DeckPreview_Personnages.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = SelectedDeck.Heros[i].Key.Nom
@@ -405,7 +405,7 @@ namespace Star_Wars_Destiny.Fenetre
                     DéPresence = SelectedDeck.Heros[i].Value ? "1" : "2";
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = DéPresence,
@@ -425,7 +425,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Cartes.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             TextBlock TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Cartes Type"
@@ -433,7 +433,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Cartes.Children.Add(TB);
             TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Nbr",
@@ -444,7 +444,7 @@ namespace Star_Wars_Destiny.Fenetre
             DeckPreview_Cartes.Children.Add(TB);
             TB = new TextBlock()
             {
-                Foreground = b,
+                Foreground = grey,
                 FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Text = "Dé(s)",
@@ -456,7 +456,7 @@ namespace Star_Wars_Destiny.Fenetre
             Rectangle Separateur = new Rectangle()
             {
                 Width = 1,
-                Fill = b
+                Fill = grey
             };
             Separateur.SetValue(Grid.ColumnProperty, 1);
             Separateur.SetValue(Grid.RowSpanProperty, 20);
@@ -464,7 +464,7 @@ namespace Star_Wars_Destiny.Fenetre
             Rectangle Separateur2 = new Rectangle()
             {
                 Width = 1,
-                Fill = b
+                Fill = grey
             };
             Separateur2.SetValue(Grid.ColumnProperty, 3);
             Separateur2.SetValue(Grid.RowSpanProperty, 20);
@@ -502,7 +502,7 @@ namespace Star_Wars_Destiny.Fenetre
                 DeckPreview_Cartes.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = counter.Keys.ToList()[i].ToString()
@@ -512,7 +512,7 @@ namespace Star_Wars_Destiny.Fenetre
                 string Nbr = counter.Values.ToList()[i][0].ToString();
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = Nbr,
@@ -525,7 +525,7 @@ namespace Star_Wars_Destiny.Fenetre
                 string Dé = counter.Values.ToList()[i][1].ToString();
                 TB = new TextBlock()
                 {
-                    Foreground = b,
+                    Foreground = grey,
                     FontFamily = new FontFamily("Segoe UI"),
                     FontSize = 14,
                     Text = Dé,
@@ -564,7 +564,7 @@ namespace Star_Wars_Destiny.Fenetre
                 {
                     Width = (DeckPreview_Graph.Width - 2 * margeRayon) / max * (max - i),
                     Height = (DeckPreview_Graph.Height - 2 * margeRayon) / max * (max - i),
-                    Fill = (i % 2 == 0 ? b2 : (i % 5 == 0 ? b4 : b3))
+                    Fill = (i % 2 == 0 ? darkGrey1 : (i % 5 == 0 ? darkRed : darkGrey2))
                 };
                 el.SetValue(Canvas.LeftProperty, DeckPreview_Graph.Width / 2 - el.Width / 2);
                 el.SetValue(Canvas.TopProperty, (DeckPreview_Graph.Height / 2 - el.Width / 2));
@@ -581,7 +581,7 @@ namespace Star_Wars_Destiny.Fenetre
                     Y1 = DeckPreview_Graph.Height / 2,
                     X2 = DeckPreview_Graph.Width / 2 + ((DeckPreview_Graph.Width / 2) - margeRayon) * Math.Cos(Math.PI / 2 + ((2 * Math.PI) / Nombre) * i),
                     Y2 = DeckPreview_Graph.Height / 2 + ((DeckPreview_Graph.Height / 2) - margeRayon) * Math.Sin(Math.PI / 2 + ((2 * Math.PI) / Nombre) * i),
-                    Stroke = b,
+                    Stroke = grey,
                     StrokeThickness = 1
                 };
                 DeckPreview_Graph.Children.Add(l);
@@ -607,7 +607,7 @@ namespace Star_Wars_Destiny.Fenetre
                     pc.Add(p);
                     Path pa = new Path()
                     {
-                        Fill = b,
+                        Fill = grey,
                         Stretch = Stretch.Uniform,
                         Width = margeRayon,
                         Height = margeRayon
