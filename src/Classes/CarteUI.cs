@@ -132,8 +132,6 @@ namespace Star_Wars_Destiny.Classes
 
             Transform.Children.Add(Orientationrotation);
 
-            double CardHeight = DataBase.CardStandardSize * DataBase.ZoomGame;
-
             //_________________________________________________________Création des Images
 
             CardBitmap = new BitmapImage(new Uri(path));

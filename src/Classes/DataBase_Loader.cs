@@ -96,7 +96,7 @@ namespace Star_Wars_Destiny.Classes
             // The set name is taken from the first row only, and charaInfo[0] throws if the page
             // has no rows.
             string ext_name = GetInfo(charaInfo[0], "<span class=\"hidden-xs\">");
-            DataBase.Extensions_Name.Add(GetInfo(charaInfo[0], "<span class=\"hidden-xs\">"));
+            DataBase.Extensions_Name.Add(ext_name);
 
             List<Card> Cartes_Charge = new List<Card>();
             foreach (string s in charaInfo)
@@ -269,8 +269,6 @@ namespace Star_Wars_Destiny.Classes
                 }
                 Res.Has = true;
             }
-            else
-                return Res;
             return Res;
 
         }

@@ -39,8 +39,6 @@ namespace Star_Wars_Destiny.Classes
         //Ajuste les propriétés en fonction du type
         private void Refresh()
         {
-            string currentAssemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
             // The image comes from the application resources, not from a file on disk.
             string path = string.Format("pack://application:,,,/{0}", paths[(int)type]) ;
             Source = new BitmapImage(new Uri(path));

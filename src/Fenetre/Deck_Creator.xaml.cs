@@ -35,7 +35,7 @@ namespace Star_Wars_Destiny.Fenetre
         public Deck_Creator()
         {
             InitializeComponent();
-            Star_Wars_Destiny.Classes.DataBase.LoadXML();
+            DataBase.LoadXML();
             DataBase.LoadDeckXML();
 
             Recreate_DeckList();
@@ -742,7 +742,7 @@ namespace Star_Wars_Destiny.Fenetre
             // the tiles and their IDs match the reloaded DataBase.AllDeck. SelectedDeck is pointed
             // at the reloaded deck of the same name; the preview is not refreshed here.
             DataBase.SaveDeckXML();
-            Star_Wars_Destiny.Classes.DataBase.LoadXML();
+            DataBase.LoadXML();
             DataBase.LoadDeckXML();
             SelectedDeck = DataBase.AllDeck.Find(x => x.Nom == SelectedDeck.Nom);
 
