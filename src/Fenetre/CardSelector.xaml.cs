@@ -294,7 +294,7 @@ namespace Star_Wars_Destiny.Fenetre
             ((Regex.IsMatch(x.Nom.ToLower(), reg)) ||
              (Regex.IsMatch(x.P.ToString().ToLower(), reg)) ||
              (Regex.IsMatch(x.C.ToString().ToLower(), reg)) ||
-             (Regex.IsMatch(x.Info.ToString().ToLower(), reg)) ||
+             (Regex.IsMatch(x.Info.ToLower(), reg)) ||
              (Regex.IsMatch(x.Santé.ToString().ToLower(), reg)))).ToList();
 
             // Gestion de l'ajout via deck

@@ -203,7 +203,7 @@ namespace Star_Wars_Destiny.Fenetre
             Reload_Information_Terrain();
             Reload_Information_Personnages();
             Reload_Information_Cartes();
-            Reload_information_Graph();
+            Reload_Information_Graph();
             // This counts only OtherCard entries. Battlefields and characters are not included.
             Nombre_Carte.Text = SelectedDeck.OtherCard.Count.ToString() + " Carte(s)";
             // Nombredé holds only the number of OtherCard entries that have a die. Dice from
@@ -542,7 +542,7 @@ namespace Star_Wars_Destiny.Fenetre
         /// Draws a radar chart with one spoke per symbol type whose count is above zero. Spoke
         /// length is proportional to count / max.
         /// </summary>
-        private void Reload_information_Graph()
+        private void Reload_Information_Graph()
         {
             DeckPreview_Graph.Children.Clear();
             // max starts at 1, so the divisions below never divide by zero, and at least one ring
